@@ -11,7 +11,7 @@ public class ButtonScript : MonoBehaviour {
 
     void OnCollisionEnter2D(Collision2D collider)
     {
-        if (!active)
+        if (!pushed)
         {
             pushed = true;
             renderer.material.color = Color.green;
