@@ -84,8 +84,7 @@ public class GameTests
 	[InlineData(50)]
 	public void LastLevelOfAChapterEndsTheChapter(int level)
 	{
-		Example.Load(level);
-		Example.Frame("touch " + FinishName(level));
+		Play(level, "touch " + FinishName(level));
 		Assert.Contains("button Chapter end!", GUI.drawn);
 		Assert.False(Example.Frame("click Chapter end!"));
 		Assert.Equal(0, Application.loadedLevel);
