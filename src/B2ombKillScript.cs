@@ -19,9 +19,9 @@ public class B2ombKillScript : MonoBehaviour {
 		finScript = finish.GetComponent<FinishCristmas>();        
     }
 
-    void OnCollisionEnter2D(Collision2D player)
+    void OnCollisionEnter2D(Collision2D collision)
     {
-        if (!activated && player.gameObject.name == "Player")
+        if (!activated && collision.gameObject.name == "Player")
         {
               playerScript.score = 0;
               activated = true;		

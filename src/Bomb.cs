@@ -16,9 +16,9 @@ public class Bomb : MonoBehaviour {
 	
 	}
 
-    void OnCollisionEnter2D(Collision2D player)
+    void OnCollisionEnter2D(Collision2D collision)
     {
-        if (!activated && player.gameObject.name == "Player")
+        if (!activated && collision.gameObject.name == "Player")
         {
 
             audio.PlayOneShot(popClip);
