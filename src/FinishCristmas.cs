@@ -131,7 +131,7 @@ public class FinishCristmas : MonoBehaviour {
 			}
 			// Skipping from the fail screen needs about 2.2 stars per level. At level 5 that is
 			// round(11.0) = 11.
-			if(totalScore < Mathf.RoundToInt((((Application.loadedLevel-25))*2.2f)))
+			if(totalScore < Mathf.RoundToInt((Application.loadedLevel-25)*2.2f))
 				GUI.enabled = false;
 			if(GUI.Button (new Rect(Screen.width*5/12+10, Screen.height/4+60, Screen.width*5/12-20, Screen.height/4-20), "skip"))
 			{	
@@ -173,9 +173,9 @@ public class FinishCristmas : MonoBehaviour {
 			if(Application.loadedLevel < 50)
 			{
 				// Moving on needs about 2.6 stars per level. At level 5 that is round(13.0) = 13.
-				if(totalScore < Mathf.RoundToInt((((Application.loadedLevel-25))*2.6f)))
+				if(totalScore < Mathf.RoundToInt((Application.loadedLevel-25)*2.6f))
 				{//If you need to reach a certain amount of stars this is shown the first lap
-					notEnoughScore = Mathf.RoundToInt((((Application.loadedLevel-25))*2.6f))-totalScore;
+					notEnoughScore = Mathf.RoundToInt((Application.loadedLevel-25)*2.6f)-totalScore;
 					GUI.Button (new Rect(10,Screen.height/4+60, Screen.width*5/6 -20, Screen.height/4-20), "You need "+notEnoughScore+"\n points more");
 				}
 				else if(GUI.Button (new Rect(10, Screen.height/4+60, Screen.width*5/6-20, Screen.height/4-20), "Next"))
@@ -237,7 +237,7 @@ public class FinishCristmas : MonoBehaviour {
 				audio.PlayOneShot(clickClip);
 				Application.LoadLevel(0);
 			}
-			if(totalScore < Mathf.RoundToInt((((Application.loadedLevel-25))*2.6f)))
+			if(totalScore < Mathf.RoundToInt((Application.loadedLevel-25)*2.6f))
 				GUI.enabled = false;
 			if(GUI.Button (new Rect(Screen.width*5/12+10, Screen.height/4+60, Screen.width*5/12-20, Screen.height/4-20), "skip"))
 			{	
@@ -273,7 +273,7 @@ public class FinishCristmas : MonoBehaviour {
 					adScript.Hide();
 				}
 			}
-			GUI.DrawTexture (new Rect (10, -Screen.height/(6), Screen.width*5/12, Screen.height/4), stars[playerScript.score], ScaleMode.ScaleToFit, true);
+			GUI.DrawTexture (new Rect (10, -Screen.height/6, Screen.width*5/12, Screen.height/4), stars[playerScript.score], ScaleMode.ScaleToFit, true);
 		
 			if(GUI.Button(new Rect(Screen.width-60, 10, 50, 50), pauseButton))
 			{
